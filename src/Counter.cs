@@ -273,10 +273,10 @@ public class Counter : MonoBehaviour
                 }
                 // Resolves each raw label to its merged label, so the counts are per merged blob.
                 ArrayObjets[x, y] = ListeObjets[ComptageArray[x, y]];
-                // Merged ids can be above Count here. The else branch appends at the end rather
-                // than at that index, so counts can land under the wrong id.
-                if (ArrayObjets[x, y] < ListeNbDePixelParObjet.Count) ListeNbDePixelParObjet[ArrayObjets[x, y]] += 1;
-                else ListeNbDePixelParObjet.Add(1);
+                // Merged ids have gaps and can be above Count here, so the list is first grown up
+                // to that id and each count lands at its own id.
+                while (ArrayObjets[x, y] >= ListeNbDePixelParObjet.Count) ListeNbDePixelParObjet.Add(0);
+                ListeNbDePixelParObjet[ArrayObjets[x, y]] += 1;
             }
         }
         int TailleMax = 0;
