@@ -51,7 +51,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message;
     }
 
     public class Reward : EventArgs
@@ -76,7 +75,7 @@ namespace GoogleMobileAds.Api
         protected void Load(AdRequest request, string adUnitId)
         {
             loaded = request != null && !string.IsNullOrEmpty(adUnitId);
-            if (!loaded && OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "no request or no ad unit id" });
+            if (!loaded && OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
         }
 
         /// <summary>
