@@ -192,16 +192,17 @@ namespace UnityEngine
         {
             get
             {
-                if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PHONE_CAMERA_IMAGE"))) return new WebCamDevice[0];
+                if (string.IsNullOrEmpty(ImagePath)) return new WebCamDevice[0];
                 return new[] { new WebCamDevice { name = "Back Camera", isFrontFacing = false } };
             }
         }
 
+        private static string ImagePath { get { return Environment.GetEnvironmentVariable("PHONE_CAMERA_IMAGE"); } }
+
         public void Play()
         {
-            string path = Environment.GetEnvironmentVariable("PHONE_CAMERA_IMAGE");
-            if (string.IsNullOrEmpty(path)) return;
-            frame = ImageResult.FromMemory(File.ReadAllBytes(path), ColorComponents.RedGreenBlue);
+            if (devices.Length == 0) return;
+            frame = ImageResult.FromMemory(File.ReadAllBytes(ImagePath), ColorComponents.RedGreenBlue);
             w = frame.Width;
             h = frame.Height;
         }
