@@ -72,6 +72,7 @@ public class AdsManager : MonoBehaviour
     private float TimerFailBanner;
 
     private bool MustShowBanner;
+    private bool IsBannerShown;
 
 
 
@@ -221,8 +222,10 @@ public class AdsManager : MonoBehaviour
             {
                 FailBanner = false;
                 TimerFailBanner = 0;
-                // This reuses the size from the last RequestBannerAd call.
+                // This reuses the size from the last RequestBannerAd call. A banner that was shown
+                // is shown again once it is rebuilt.
                 RequestBannerAd(BannerSize);
+                if (IsBannerShown) ShowBannerAd();
             }
         }
 
@@ -286,6 +289,7 @@ public class AdsManager : MonoBehaviour
             if (bannerAd != null)
             {
                 bannerAd.Show();
+                IsBannerShown = true;
             }
             else
             {
@@ -304,6 +308,7 @@ public class AdsManager : MonoBehaviour
             if (bannerAd != null)
             {
                 bannerAd.Hide();
+                IsBannerShown = false;
             }
         }
     }
@@ -337,8 +342,7 @@ public class AdsManager : MonoBehaviour
     }
        
     /// <summary>
-    /// interstitialAd is used without a null check, so a request must have created it before this
-    /// is called.
+    /// False until a request has created the interstitial.
     /// </summary>
     public bool IsInterstitialAdReady()
     {
@@ -347,7 +351,7 @@ public class AdsManager : MonoBehaviour
             if(TimerBetweenInterstitial > MinTimeBetweenInterstitials)
             {
                 // True only when the cooldown has passed and the ad is loaded.
-                if (interstitialAd.IsLoaded())
+                if (interstitialAd != null && interstitialAd.IsLoaded())
                     return true;
                 else
                     return false;

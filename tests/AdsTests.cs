@@ -29,11 +29,16 @@ public class AdsTests
     [Fact]
     public void BannerWaitsThreeSecondsThenLoadsHiddenAndIsShown()
     {
-        Start();
+        AdsManager ads = Start();
         string first = App.Output(() => App.Run(2.5f));
         Assert.Contains("Show Banner", first);
         Assert.DoesNotContain("Request BannerAd", first);
 
+        InOrder(App.Output(() => App.Run(2.5f)), "Request BannerAd", "[ads] banner hidden", "[ads] banner shown: Banner at Bottom");
+
+        // A later load of the shown banner fails, as the service reports it: the rebuilt banner is
+        // shown again.
+        ads.BannerFailedToLoad(null, new AdFailedToLoadEventArgs());
         InOrder(App.Output(() => App.Run(2.5f)), "Request BannerAd", "[ads] banner hidden", "[ads] banner shown: Banner at Bottom");
     }
 
@@ -56,6 +61,14 @@ public class AdsTests
         InOrder(App.Output(() => App.Run(1)), "Show InterstitialAd", "[ads] showing interstitial", "InterstitialClosed Event Received", "Request InterstitialAd");
         Assert.DoesNotContain("Show InterstitialAd", App.Output(() => App.Run(5)));
         Assert.Equal(1, Count(App.Output(() => App.Run(1.5f)), "Show InterstitialAd"));
+    }
+
+    [Fact]
+    public void InterstitialCooldownShorterThanTheFirstLoadWaitsForTheAd()
+    {
+        Start().MinTimeBetweenInterstitials = 1;
+        Assert.DoesNotContain("Show InterstitialAd", App.Output(() => App.Run(3)));
+        Assert.Contains("Show InterstitialAd", App.Output(() => App.Run(1)));
     }
 
     [Fact]
