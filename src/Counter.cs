@@ -165,8 +165,9 @@ public class Counter : MonoBehaviour
                 Color Color2 = CurrentColor;
 
 
-                // The first column and first row have no left or upper neighbour. The pixel's own
-                // colour stands in for the neighbour's, so the colour test passes on that side.
+                // The first column and first row have no left or upper neighbour. The other
+                // neighbour stands in for the missing one; the first pixel, with neither, takes its
+                // own colour and label 0.
                 if (x != RognageX)
                 {
                     Famillepixel1 = ListeObjets[ComptageArray[x - Pas, y]];
@@ -177,6 +178,8 @@ public class Counter : MonoBehaviour
                     Famillepixel2 = ListeObjets[ComptageArray[x, y - Pas]];
                     Color2 = new Color(ColorMoyParFamille[Famillepixel2].x, ColorMoyParFamille[Famillepixel2].y, ColorMoyParFamille[Famillepixel2].z);
                 }
+                if (x == RognageX) { Famillepixel1 = Famillepixel2; Color1 = Color2; }
+                if (y == RognageY) { Famillepixel2 = Famillepixel1; Color2 = Color1; }
 
                 if (Famillepixel1 == Famillepixel2)
                 {
@@ -391,8 +394,9 @@ public class Counter : MonoBehaviour
                 }
             }
         }
-        // When no group qualifies, Nb_Objets1 keeps its value from the previous pass.
+        // When no group qualifies, nothing is counted, as PositionsObjets is left empty.
         if (GroupesObjetsTries.Count > 0) Nb_Objets1 = GroupesObjetsTries[0].Count;
+        else Nb_Objets1 = 0;
 
 
         CalculsEnCours = false;

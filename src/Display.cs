@@ -32,6 +32,7 @@ public class Display : MonoBehaviour
         SliderPosBasse = GameObject.Find("SliderTolerance").transform.localPosition.y;
         SliderPosHaute = SliderPosBasse + SliderDecalage;
         AdsManager.Instance.ShowBannerAd();
+        if (Application.isEditor) Device = "editor";
 
         if (Application.platform != RuntimePlatform.IPhonePlayer) RestorePurchases.transform.position += new Vector3(0, 1000, 0);
     }
@@ -76,8 +77,9 @@ public class Display : MonoBehaviour
             // RawImage's own rotation and flip apply to its child markers.
             float PosX = (Counter.Instance.PositionsObjets[i].x / PhoneCamera.Instance.BackCam.width - 0.5f) * Background.GetComponent<RectTransform>().rect.width;
             float PosY = (Counter.Instance.PositionsObjets[i].y / PhoneCamera.Instance.BackCam.height - 0.5f) * Background.GetComponent<RectTransform>().rect.height;
-            // On mirrored feeds the background has a y scale of -1, so y is negated here.
-            if (Counter.Instance.GetIsMirrored()) Marqueurs[i].transform.localPosition = new Vector3(PosX, -PosY, 0);
+            // On mirrored feeds the background has a y scale of -1, which flips its child markers
+            // with the feed, so y is kept as it is.
+            if (Counter.Instance.GetIsMirrored()) Marqueurs[i].transform.localPosition = new Vector3(PosX, PosY, 0);
             else Marqueurs[i].transform.localPosition = new Vector3(PosX, PosY, 0);
         }
 

@@ -27,12 +27,14 @@ namespace UnityEngine
         /// </summary>
         public static float deltaTime { get; private set; }
 
+        public static int frameCount { get; private set; }
+
         private static double Now { get { return Clock.Elapsed.TotalSeconds + skipped; } }
 
         internal static void Restart()
         {
             Clock.Restart();
-            skipped = lastFrame = deltaTime = 0;
+            skipped = lastFrame = deltaTime = frameCount = 0;
         }
 
         internal static void Skip(float seconds)
@@ -45,6 +47,7 @@ namespace UnityEngine
             double now = Now;
             deltaTime = (float)(now - lastFrame);
             lastFrame = now;
+            frameCount++;
         }
     }
 
@@ -88,6 +91,11 @@ namespace UnityEngine
         {
             get { return Environment.GetEnvironmentVariable("PHONE_PLATFORM") == "IPhonePlayer" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android; }
         }
+
+        /// <summary>
+        /// The app runs on the phone.
+        /// </summary>
+        public static bool isEditor { get { return false; } }
 
         public static void Quit()
         {
@@ -171,12 +179,15 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The back camera shows the image file that PHONE_CAMERA_IMAGE names. Until Play, the texture
-    /// has a 16 x 16 placeholder size.
+    /// The back camera shows the image file that PHONE_CAMERA_IMAGE names, and from the next frame
+    /// on another file when the setting names it. Until Play, the texture has a 16 x 16 placeholder
+    /// size.
     /// </summary>
     public class WebCamTexture : Texture
     {
         private ImageResult frame;
+        private string shown;
+        private int captured;
 
         public int videoRotationAngle;
         public bool videoVerticallyMirrored;
@@ -202,7 +213,15 @@ namespace UnityEngine
         public void Play()
         {
             if (devices.Length == 0) return;
-            frame = ImageResult.FromMemory(File.ReadAllBytes(ImagePath), ColorComponents.RedGreenBlue);
+            Capture();
+        }
+
+        private void Capture()
+        {
+            captured = Time.frameCount;
+            if (string.IsNullOrEmpty(ImagePath) || ImagePath == shown) return;
+            shown = ImagePath;
+            frame = ImageResult.FromMemory(File.ReadAllBytes(shown), ColorComponents.RedGreenBlue);
             w = frame.Width;
             h = frame.Height;
         }
@@ -212,6 +231,7 @@ namespace UnityEngine
         /// </summary>
         public Color GetPixel(int x, int y)
         {
+            if (captured != Time.frameCount) Capture();
             int i = ((h - 1 - y) * w + x) * 3;
             return new Color(frame.Data[i] / 255f, frame.Data[i + 1] / 255f, frame.Data[i + 2] / 255f);
         }

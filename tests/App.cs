@@ -15,10 +15,11 @@ static class App
 {
     public const int White = 0xFFFFFF, Red = 0xDC1E1E, Blue = 0x1E1EDC;
 
+    static int frames;
+
     /// <summary>
     /// A new launch: the devices' settings cleared, then set by setUp, then the camera's frame
-    /// painted by paint(x, y) as 0xRRGGBB, y from the bottom (no camera when paint is null), then
-    /// the start's scene.
+    /// painted by paint (no camera when paint is null), then the start's scene.
     /// </summary>
     public static void Start(int width, int height, Func<int, int, int> paint, Action setUp = null)
     {
@@ -26,30 +27,37 @@ static class App
         foreach (string setting in new[] { "PHONE_CAMERA_IMAGE", "PHONE_ACCELERATION", "PHONE_KEYS", "PHONE_PLATFORM" })
             Environment.SetEnvironmentVariable(setting, null);
         if (setUp != null) setUp();
-        if (paint != null)
-        {
-            // An uncompressed TGA, rows from the bottom, pixels in blue, green, red order.
-            byte[] tga = new byte[18 + width * height * 3];
-            tga[2] = 2;
-            tga[12] = (byte)width;
-            tga[13] = (byte)(width >> 8);
-            tga[14] = (byte)height;
-            tga[15] = (byte)(height >> 8);
-            tga[16] = 24;
-            int i = 18;
-            for (int y = 0; y < height; y++)
-                for (int x = 0; x < width; x++)
-                {
-                    int c = paint(x, y);
-                    tga[i++] = (byte)c;
-                    tga[i++] = (byte)(c >> 8);
-                    tga[i++] = (byte)(c >> 16);
-                }
-            string path = Path.Combine(Path.GetTempPath(), "phone-camera-test.tga");
-            File.WriteAllBytes(path, tga);
-            Environment.SetEnvironmentVariable("PHONE_CAMERA_IMAGE", path);
-        }
+        if (paint != null) Paint(width, height, paint);
         Program.BuildScene();
+    }
+
+    /// <summary>
+    /// Puts a new frame, painted by paint(x, y) as 0xRRGGBB with y from the bottom, before the back
+    /// camera.
+    /// </summary>
+    public static void Paint(int width, int height, Func<int, int, int> paint)
+    {
+        // An uncompressed TGA, rows from the bottom, pixels in blue, green, red order.
+        byte[] tga = new byte[18 + width * height * 3];
+        tga[2] = 2;
+        tga[12] = (byte)width;
+        tga[13] = (byte)(width >> 8);
+        tga[14] = (byte)height;
+        tga[15] = (byte)(height >> 8);
+        tga[16] = 24;
+        int i = 18;
+        for (int y = 0; y < height; y++)
+            for (int x = 0; x < width; x++)
+            {
+                int c = paint(x, y);
+                tga[i++] = (byte)c;
+                tga[i++] = (byte)(c >> 8);
+                tga[i++] = (byte)(c >> 16);
+            }
+        // Each frame takes the other of two files, so the setting changes and the camera shows it.
+        string path = Path.Combine(Path.GetTempPath(), "phone-camera-test-" + frames++ % 2 + ".tga");
+        File.WriteAllBytes(path, tga);
+        Environment.SetEnvironmentVariable("PHONE_CAMERA_IMAGE", path);
     }
 
     /// <summary>

@@ -35,6 +35,13 @@ public class CountingTests
             Assert.Equal(centre.y * 2 - 960, markers[i].y, 0.01f);
         }
         Assert.False(App.Get<Image>("BackgroundTextProVersion").enabled);
+
+        // The discs leave the view: the count goes with them.
+        App.Paint(540, 960, (x, y) => App.White);
+        App.Run(1);
+        Assert.Equal(0, counter.Nb_Objets1);
+        Assert.Equal("0", App.Get<Text>("CompteurText").text);
+        Assert.Empty(App.Markers());
     }
 
     [Fact]
@@ -105,7 +112,7 @@ public class CountingTests
     /// <summary>
     /// The comment's example: a 1280 x 720 feed on a 2000 x 1000 screen is 1125 high on the canvas,
     /// so 40 rows are cropped at the top and at the bottom. Columns of rows 20 to 119 are then seen
-    /// from row 41 on, as the first scanned row belongs to the background.
+    /// from row 40 on, the first scanned row included.
     /// </summary>
     [Fact]
     public void FeedFillsTheCanvasAndTheOverflowingAxisIsCropped()
@@ -118,7 +125,7 @@ public class CountingTests
 
         Assert.Equal(new Vector2(2000, 1125), App.Get<RawImage>("Background").rectTransform.sizeDelta);
         Assert.Equal(4, counter.Nb_Objets1);
-        Assert.All(counter.PositionsObjets, p => Assert.Equal(80f, p.y, 0.01f));
+        Assert.All(counter.PositionsObjets, p => Assert.Equal(79.5f, p.y, 0.01f));
     }
 
     /// <summary>
@@ -139,7 +146,8 @@ public class CountingTests
     }
 
     /// <summary>
-    /// On iPhone the feed is flipped even when the camera reports no mirroring, and the markers follow.
+    /// On iPhone the feed is flipped even when the camera reports no mirroring. The markers, children
+    /// of the flipped background, keep the feed's own axes and are flipped with it.
     /// </summary>
     [Fact]
     public void IPhoneFeedIsMirrored()
@@ -152,6 +160,6 @@ public class CountingTests
         Assert.Equal(-1f, App.Get<RawImage>("Background").rectTransform.localScale.y);
         List<Vector3> markers = App.Markers();
         Assert.Equal(5, markers.Count);
-        for (int i = 0; i < 5; i++) Assert.Equal(960 - counter.PositionsObjets[i].y * 2, markers[i].y, 0.01f);
+        for (int i = 0; i < 5; i++) Assert.Equal(counter.PositionsObjets[i].y * 2 - 960, markers[i].y, 0.01f);
     }
 }
