@@ -121,7 +121,8 @@ public class CountingTests
             () => { Screen.width = 2000; Screen.height = 1000; });
         Counter counter = App.Get<Counter>("Scripts");
         counter.HeightResolution = 720;
-        App.Run(2);
+        // A pass over the 1280 x 640 pixels spans about 20 frames of TempsCalculsMax.
+        App.Run(6);
 
         Assert.Equal(new Vector2(2000, 1125), App.Get<RawImage>("Background").rectTransform.sizeDelta);
         Assert.Equal(4, counter.Nb_Objets1);
