@@ -98,8 +98,8 @@ public class Display : MonoBehaviour
         float AccY = Input.acceleration.y;
         float AccZ = Input.acceleration.z;
 
-        // Tilt angle in degrees from gravity. The constant converts radians to degrees.
-        float AngleNonFiltré = Mathf.Atan2(AccX, AccY) * 57.29578f;
+        // Tilt angle in degrees from gravity.
+        float AngleNonFiltré = Mathf.Atan2(AccX, AccY) * Mathf.Rad2Deg;
         // Exponential smoothing. DeltaAngle takes the short way round, so the filter does not spin
         // at the plus or minus 180 wrap.
         Angle += Mathf.DeltaAngle(Angle, AngleNonFiltré) * SmoothFactorAngle;
