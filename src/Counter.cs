@@ -55,7 +55,7 @@ public class Counter : MonoBehaviour
         if (IsMirrored) Background.rectTransform.localScale = new Vector3(1f, -1f, 1f);
 
         // Rotating the view by minus the camera angle turns the feed upright on screen.
-        int OrientationCameraAngleProche90 = 0 - PhoneCamera.Instance.BackCam.videoRotationAngle;
+        int OrientationCameraAngleProche90 = -PhoneCamera.Instance.BackCam.videoRotationAngle;
         Background.rectTransform.localEulerAngles = new Vector3(0, 0, OrientationCameraAngleProche90);
 
         // At 0 or 180 degrees the texture axes match the screen axes, so the crop is taken in
@@ -343,7 +343,7 @@ public class Counter : MonoBehaviour
 
         List<List<int>> GroupesObjetsTries = new List<List<int>>();
         // Selection sort by member count, largest first. Only the first group is used after this.
-        for (; 0 < GroupesObjets.Count;)
+        while (GroupesObjets.Count > 0)
         {
             int id = 0;
             for (int i = 0; i < GroupesObjets.Count; i++)
@@ -440,10 +440,10 @@ public class Counter : MonoBehaviour
     /// </summary>
     private void FusionCouleursMoyennes(List<Vector4> InputList, int SrcIndex, int DstIndex) // scr = source (arrière) et dst destination (avant)
     {
-        float nombreObjetsDst = (float)InputList[DstIndex].w;
-        float nombreObjetsSrc = (float)InputList[SrcIndex].w;
-        Vector3 ColoDst = new Vector3((float)InputList[DstIndex].x, (float)InputList[DstIndex].y, (float)InputList[DstIndex].z);
-        Vector3 ColoSrc = new Vector3((float)InputList[SrcIndex].x, (float)InputList[SrcIndex].y, (float)InputList[SrcIndex].z);
+        float nombreObjetsDst = InputList[DstIndex].w;
+        float nombreObjetsSrc = InputList[SrcIndex].w;
+        Vector3 ColoDst = new Vector3(InputList[DstIndex].x, InputList[DstIndex].y, InputList[DstIndex].z);
+        Vector3 ColoSrc = new Vector3(InputList[SrcIndex].x, InputList[SrcIndex].y, InputList[SrcIndex].z);
         Vector3 NewColor = (ColoDst * nombreObjetsDst + ColoSrc * nombreObjetsSrc) / (nombreObjetsDst + nombreObjetsSrc);
         InputList[DstIndex] = new Vector4(NewColor.x, NewColor.y, NewColor.z, nombreObjetsDst + nombreObjetsSrc);
     }
@@ -453,10 +453,10 @@ public class Counter : MonoBehaviour
     /// </summary>
     void AddCouleursMoyennes(List<Vector4> InputList, int DstIndex, Color Couleur)
     {
-        float nombreObjetsDst = (float)InputList[DstIndex].w;
+        float nombreObjetsDst = InputList[DstIndex].w;
         float nombreObjetsSrc = 1;
-        Vector3 ColoDst = new Vector3((float)InputList[DstIndex].x, (float)InputList[DstIndex].y, (float)InputList[DstIndex].z);
-        Vector3 ColoSrc = new Vector3((float)Couleur.r, (float)Couleur.g, (float)Couleur.b);
+        Vector3 ColoDst = new Vector3(InputList[DstIndex].x, InputList[DstIndex].y, InputList[DstIndex].z);
+        Vector3 ColoSrc = new Vector3(Couleur.r, Couleur.g, Couleur.b);
         Vector3 NewColor = (ColoDst * nombreObjetsDst + ColoSrc * nombreObjetsSrc) / (nombreObjetsDst + nombreObjetsSrc);
         InputList[DstIndex] = new Vector4(NewColor.x, NewColor.y, NewColor.z, nombreObjetsDst + nombreObjetsSrc);
     }
