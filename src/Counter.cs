@@ -26,7 +26,6 @@ public class Counter : MonoBehaviour
     public int Nb_Objets1;
 
     private WebCamTexture TextureCam;
-    private Texture2D TextureCouleurs;
     private float Tolerance;
     private int RognageX, RognageY, Pas;
     private bool IsMirrored, CalculsEnCours, IsInit;
@@ -43,7 +42,6 @@ public class Counter : MonoBehaviour
         // out to be unavailable.
         Background.GetComponent<RawImage>().enabled = true;
         TextureCam = PhoneCamera.Instance.BackCam;
-        TextureCouleurs = new Texture2D(TextureCam.width, TextureCam.height);
         Background.texture = TextureCam;
 
         // Without a camera the crop offsets and Pas stay 0, but IsInit is already true, so Update

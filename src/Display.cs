@@ -21,7 +21,7 @@ public class Display : MonoBehaviour
     private System.Collections.Generic.List<GameObject> Marqueurs;
     private string Device, PreviousAdsState;
     private float SliderPosHaute, SliderPosBasse;
-    private float Angle, Velocity1;
+    private float Angle;
     private bool lock1, lock2, lock3;
 
     void Start()
@@ -79,8 +79,7 @@ public class Display : MonoBehaviour
             float PosY = (Counter.Instance.PositionsObjets[i].y / PhoneCamera.Instance.BackCam.height - 0.5f) * Background.GetComponent<RectTransform>().rect.height;
             // On mirrored feeds the background has a y scale of -1, which flips its child markers
             // with the feed, so y is kept as it is.
-            if (Counter.Instance.GetIsMirrored()) Marqueurs[i].transform.localPosition = new Vector3(PosX, PosY, 0);
-            else Marqueurs[i].transform.localPosition = new Vector3(PosX, PosY, 0);
+            Marqueurs[i].transform.localPosition = new Vector3(PosX, PosY, 0);
         }
 
         if (Counter.Instance.Nb_Objets1 > 1)
@@ -96,7 +95,6 @@ public class Display : MonoBehaviour
         #region Rotation
         float AccX = Input.acceleration.x;
         float AccY = Input.acceleration.y;
-        float AccZ = Input.acceleration.z;
 
         // Tilt angle in degrees from gravity.
         float AngleNonFiltré = Mathf.Atan2(AccX, AccY) * Mathf.Rad2Deg;

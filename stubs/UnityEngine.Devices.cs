@@ -163,15 +163,6 @@ namespace UnityEngine
         public int height { get { return h; } }
     }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height)
-        {
-            w = width;
-            h = height;
-        }
-    }
-
     public struct WebCamDevice
     {
         public string name;
